@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Same logic as FadeVolumeIn. fadeIn is never set, so it defaults to false and the volume ramps 1
+/// down to 0, with the last frame possibly going slightly below 0.
+/// </summary>
+public class FadeVolumeOut : MonoBehaviour {
+
+	bool fadeIn;
+	public float fadeTime = 1.5f;
+	float startTime = -1;
+ 	
+	void Start()
+	{
+		AudioListener.volume = 0;
+	}
+
+	void Update()
+	{
+        if (GameData.soundOff == 1)
+        {
+            return;
+        }
+
+        if (startTime > 0) 
+		{
+			if( fadeIn )
+			{
+                AudioListener.volume = (Time.time - startTime) / fadeTime ;
+			}
+			else
+			{
+               AudioListener.volume = 1.0f - (Time.time - startTime) / fadeTime ;
+			}
+		}
+		
+        if ((Time.time - startTime) > fadeTime )
+		{
+            startTime = -1;
+        }
+	}
+
+	public void FadeVolume()
+	{
+        if (GameData.soundOff == 1)
+        {
+            return;
+        }
+
+        startTime = Time.time;
+	}
+}
