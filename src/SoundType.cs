@@ -1,0 +1,9 @@
+/// <summary>
+/// Indexes SoundsManager's clips.
+/// </summary>
+public enum SoundType
+{
+	FLICK,
+	CHACHING,
+	SWISH
+}

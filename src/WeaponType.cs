@@ -1,0 +1,9 @@
+public enum WeaponType
+{
+	Pistol,
+	M16,
+	Shotgun,
+	Laser,
+	RPG,
+	Chainsaw
+}
