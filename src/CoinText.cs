@@ -74,9 +74,8 @@ public class CoinText : MonoBehaviour
 		count = originalNum;
 		frameTime = soundTime = Time.time;
 
-		// Integer division: with getCoinTime 2 and 100 coins this is 0, so counting steps every
-		// frame; zero getCoins throws.
-		period = getCoinTime / getCoins;
+		// Seconds per coin step, divided as floats so the count lasts about getCoinTime seconds.
+		period = (float)getCoinTime / getCoins;
 		// Coins per step over about getCoinTime*60 steps; e.g. 300 coins over 120 steps gives 2,
 		// and small rewards fall back to 1.
 		increment = getCoins / ((getCoinTime * 60));

@@ -22,17 +22,17 @@ public class FadeVolumeIn : MonoBehaviour {
             return;
         }
 
-        // A startTime of -1 means idle. Volume is not clamped, so one frame past the end can go
-        // slightly above 1 before startTime is reset.
+        // A startTime of -1 means idle. The volume stays within 0..1, so the frame past the end
+        // leaves it at exactly 1.
         if (startTime > 0) 
 		{
 			if( fadeIn )
 			{
-                AudioListener.volume = (Time.time - startTime) / fadeTime ;
+                AudioListener.volume = Mathf.Clamp01 ((Time.time - startTime) / fadeTime);
 			}
 			else
 			{
-               AudioListener.volume = 1.0f - (Time.time - startTime) / fadeTime ;
+               AudioListener.volume = Mathf.Clamp01 (1.0f - (Time.time - startTime) / fadeTime);
 			}
 		}
 		

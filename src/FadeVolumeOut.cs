@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Same logic as FadeVolumeIn. fadeIn is never set, so it defaults to false and the volume ramps 1
-/// down to 0, with the last frame possibly going slightly below 0.
+/// down to 0, where the last frame leaves it.
 /// </summary>
 public class FadeVolumeOut : MonoBehaviour {
 
@@ -26,11 +26,11 @@ public class FadeVolumeOut : MonoBehaviour {
 		{
 			if( fadeIn )
 			{
-                AudioListener.volume = (Time.time - startTime) / fadeTime ;
+                AudioListener.volume = Mathf.Clamp01 ((Time.time - startTime) / fadeTime);
 			}
 			else
 			{
-               AudioListener.volume = 1.0f - (Time.time - startTime) / fadeTime ;
+               AudioListener.volume = Mathf.Clamp01 (1.0f - (Time.time - startTime) / fadeTime);
 			}
 		}
 		
