@@ -81,8 +81,8 @@ public static class GameScene
 		death.offerCenterDescription = Label ("OfferDescription", death.offerCenter.gameObject);
 		death.offerCenterPrice = Label ("OfferPrice", death.offerCenter.gameObject);
 		death.characters = new[] { "Money", "Rambo", "Jason", "Trucker", "Robot" }.Select (n => Make (n, death.offerCenter.gameObject)).ToArray ();
-		death.charPlayButton = Make ("CharPlayButton", death.offerCenter.gameObject);
-		death.charPayButton = Make ("CharPayButton", death.offerCenter.gameObject);
+		death.charPlayButton = Label ("CharPlayButton", death.offerCenter.gameObject, "PLAY").gameObject;
+		death.charPayButton = Label ("CharPayButton", death.offerCenter.gameObject, "PAY").gameObject;
 
 		death.sharingButton = Make ("SharingButton", menu);
 		death.shareVideoAnim = Label ("ShareVideo", menu, "SHARE VIDEO").gameObject.AddComponent<Animation> ();
@@ -130,6 +130,7 @@ public static class GameScene
 	{
 		WeaponMenuController weapons = Add<WeaponMenuController> ("WeaponsMenu");
 		GameObject menu = weapons.gameObject;
+		menu.AddComponent<Text> ().text = "WEAPONS";
 		weapons.scrollBox = menu.AddComponent<ScrollBox3D> ();
 		weapons.scrollBox.items = new[] { "Pistol", "M16", "Shotgun", "Laser", "RocketLauncher" }.Select (n => Make (n, menu)).ToArray ();
 
@@ -146,8 +147,8 @@ public static class GameScene
 		Text nameObj = Label ("CharacterName", menu);
 		GameObject coinsUI = Make ("CoinsUI", menu);
 		Text price = Label ("Price", coinsUI);
-		GameObject buyButton = Make ("BuyButton", menu);
-		GameObject playButton = Make ("PlayButton", menu);
+		GameObject buyButton = Label ("BuyButton", menu, "BUY").gameObject;
+		GameObject playButton = Label ("PlayButton", menu, "PLAY").gameObject;
 		GameObject trophyUI = Make ("TrophyUI", menu);
 		Text trophies = Label ("Trophies", trophyUI);
 
@@ -158,7 +159,7 @@ public static class GameScene
 			MenuCharacter character = coinCharacters [i];
 			character.characterType = (CharacterType)i;
 			character.name = character.gameObject.name;
-			character.price = i * 250;
+			character.price = i * 50;
 			character.coinsUI = coinsUI;
 			character.hideUIItems = new[] { trophyUI };
 			character.buyButton = buyButton;

@@ -27,20 +27,20 @@ public class CharacterMenuTests : SceneTest
 		characterMenu.SendMessage ("Scroll", 1);
 		Assert.Equal ("Cowboy", cowboy.nameObj.text);
 		Assert.True (cowboy.buyButton.activeSelf);
-		Assert.Equal ("500", cowboy.priceObj.text);
+		Assert.Equal ("100", cowboy.priceObj.text);
 
-		GameData.AddCoins (499 - GameData.GetNumCoins ());
+		GameData.AddCoins (99 - GameData.GetNumCoins ());
 		cowboy.BuyPressed ();
 		Assert.True (gc.menus [(int)MenuType.COINS].activeSelf);
-		Assert.Equal (499, GameData.GetNumCoins ());
+		Assert.Equal (99, GameData.GetNumCoins ());
 		Assert.False (GameData.IsCharacterUnlocked (CharacterType.JOE + 2));
 
 		gc.OpenCharacterMenu ();
 		characterMenu.SendMessage ("Scroll", 1);
 		characterMenu.SendMessage ("Scroll", 1);
-		GameData.AddCoins (101);
+		GameData.AddCoins (1);
 		Assert.Contains ("Sound chaching", Printed (cowboy.BuyPressed));
-		Assert.Equal (100, GameData.GetNumCoins ());
+		Assert.Equal (0, GameData.GetNumCoins ());
 		Assert.True (GameData.IsCharacterUnlocked (CharacterType.JOE + 2));
 		Assert.True (cowboy.playButton.activeSelf);
 		Assert.False (cowboy.buyButton.activeSelf);
