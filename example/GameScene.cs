@@ -153,7 +153,7 @@ public static class GameScene
 		Text trophies = Label ("Trophies", trophyUI);
 
 		// Joe and Bobby are free; slot 2 stands for the characters bought with coins.
-		MenuCharacter[] coinCharacters = new[] { "Joe", "Bobby", "Cowboy" }.Select ((n, i) => Add<MenuCharacter> (n, menu)).ToArray ();
+		MenuCharacter[] coinCharacters = new[] { "Joe", "Bobby", "Cowboy" }.Select (n => Add<MenuCharacter> (n, menu)).ToArray ();
 		for (int i = 0; i < coinCharacters.Length; i++)
 		{
 			MenuCharacter character = coinCharacters [i];

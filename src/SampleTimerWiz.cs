@@ -25,7 +25,11 @@ public class SampleTimerWiz : MonoBehaviour
 
 	public string GetTimeLeftString ()
 	{
-		TimeSpan left = TimeLeft () > TimeSpan.Zero ? TimeLeft () : TimeSpan.Zero;
+		TimeSpan left = TimeLeft ();
+		if (left < TimeSpan.Zero)
+		{
+			left = TimeSpan.Zero;
+		}
 
 		return string.Format ("{0:00}:{1:00}:{2:00}", (int)left.TotalHours, left.Minutes, left.Seconds);
 	}
