@@ -22,16 +22,16 @@ while ((line = Console.ReadLine ()) != null)
 		{
 			Engine.Run (seconds);
 		}
-		else if (line.Trim () == "show")
+		else if (words.Length == 1 && words [0] == "show")
 		{
 			foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text> ())
 			{
 				Console.WriteLine (text.gameObject.name + ": " + text.text.Replace (Environment.NewLine, " "));
 			}
 		}
-		else if (line.Trim () == "pause" || line.Trim () == "resume")
+		else if (words.Length == 1 && (words [0] == "pause" || words [0] == "resume"))
 		{
-			Engine.Pause (line.Trim () == "pause");
+			Engine.Pause (words [0] == "pause");
 		}
 		else if (words.Length == 2 || hasNumber)
 		{

@@ -454,7 +454,8 @@ namespace UnityEngine
 
 		public static void Run (float seconds)
 		{
-			for (int frame = 0; frame < Math.Round (seconds / frameTime); frame++)
+			int frames = (int)Math.Round (seconds / frameTime);
+			for (int frame = 0; frame < frames; frame++)
 			{
 				Frame ();
 			}

@@ -11,10 +11,15 @@ public class CrateTests : SceneTest
 
 	UM_NotificationController notifications = SA_Singleton<UM_NotificationController>.instance;
 
+	void TapCrate ()
+	{
+		gc.menus [(int)MenuType.LOOTBOX].SendMessage ("OpenLootBox");
+	}
+
 	// Taps the crate, lets the open animation's events give the loot, and returns the reward's slot.
 	int OpenCrate ()
 	{
-		gc.menus [(int)MenuType.LOOTBOX].SendMessage ("OpenLootBox");
+		TapCrate ();
 		Engine.Run (2);
 		return Array.FindIndex (lootBox.items, item => item.activeSelf);
 	}
@@ -29,16 +34,16 @@ public class CrateTests : SceneTest
 		int coins = GameData.GetNumCoins ();
 
 		death.OpenLootBox ();
-		gc.menus [(int)MenuType.LOOTBOX].SendMessage ("OpenLootBox");
+		TapCrate ();
 		Engine.Run (1.2f);
-		gc.menus [(int)MenuType.LOOTBOX].SendMessage ("OpenLootBox");
+		TapCrate ();
 		Engine.Run (1);
 
 		Assert.Equal ("100 Coins", lootBox.itemName.text);
 		Assert.Equal (coins + 100, GameData.GetNumCoins ());
 		Assert.Equal (1, GameData.firstCrateDone);
 
-		gc.menus [(int)MenuType.LOOTBOX].SendMessage ("OpenLootBox");
+		TapCrate ();
 		Engine.Run (1);
 
 		Assert.False (gc.menus [(int)MenuType.LOOTBOX].activeSelf);
@@ -104,7 +109,7 @@ public class CrateTests : SceneTest
 		gc.OpenWeaponsMenu ();
 		gc.OpenLootBoxMenu ();
 		OpenCrate ();
-		gc.menus [(int)MenuType.LOOTBOX].SendMessage ("OpenLootBox");
+		TapCrate ();
 		Engine.Run (1);
 
 		Assert.True (gc.menus [(int)MenuType.WEAPONS].activeSelf);

@@ -61,10 +61,7 @@ public class GameDataTests : SceneTest
 		foreach (int lowQuality in new[] { 1, 0 })
 		{
 			GameData.lowQualityMode = lowQuality;
-			Engine.Clear ();
-			GameScene.Build ();
-			Engine.Load ();
-			Engine.Run (Engine.frameTime);
+			LoadScene ();
 
 			Assert.Equal (lowQuality == 0, GameObject.Find ("HighQualityModel") != null);
 			Assert.Equal (lowQuality == 0, GameObject.Find ("Light") != null);

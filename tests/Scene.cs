@@ -18,10 +18,16 @@ public abstract class SceneTest
 	protected SceneTest ()
 	{
 		PlayerPrefs.file = prefsFile;
+		gc = LoadScene ();
+	}
+
+	protected static GameController LoadScene ()
+	{
 		Engine.Clear ();
-		gc = GameScene.Build ();
+		GameController loaded = GameScene.Build ();
 		Engine.Load ();
 		Engine.Run (Engine.frameTime);
+		return loaded;
 	}
 
 	protected DeathMenuController death
