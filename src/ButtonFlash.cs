@@ -47,5 +47,9 @@ public class ButtonFlash : MonoBehaviour
 		// Each enable restarts on the original color.
 		isColor1 = true;
 		changeTime = Time.time;
+		if (image)
+		{
+			image.color = originalColor;
+		}
 	}
 }

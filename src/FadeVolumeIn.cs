@@ -22,9 +22,9 @@ public class FadeVolumeIn : MonoBehaviour {
             return;
         }
 
-        // A startTime of -1 means idle. The volume stays within 0..1, so the frame past the end
-        // leaves it at exactly 1.
-        if (startTime > 0) 
+        // A startTime of -1 means idle; a fade may start at time 0. The volume stays within 0..1,
+        // so the frame past the end leaves it at exactly 1.
+        if (startTime >= 0) 
 		{
 			if( fadeIn )
 			{

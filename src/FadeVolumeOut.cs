@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Same logic as FadeVolumeIn. fadeIn is never set, so it defaults to false and the volume ramps 1
-/// down to 0, where the last frame leaves it.
+/// Same logic as FadeVolumeIn, but Start leaves the volume as it is. fadeIn is never set, so it
+/// defaults to false and the volume ramps 1 down to 0, where the last frame leaves it.
 /// </summary>
 public class FadeVolumeOut : MonoBehaviour {
 
@@ -12,7 +12,6 @@ public class FadeVolumeOut : MonoBehaviour {
  	
 	void Start()
 	{
-		AudioListener.volume = 0;
 	}
 
 	void Update()
@@ -22,7 +21,7 @@ public class FadeVolumeOut : MonoBehaviour {
             return;
         }
 
-        if (startTime > 0) 
+        if (startTime >= 0) 
 		{
 			if( fadeIn )
 			{

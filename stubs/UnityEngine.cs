@@ -444,12 +444,14 @@ namespace UnityEngine
 			Enable (objects.Where (o => o.activeInHierarchy).ToList ());
 		}
 
-		// Drops the scene, so another can be loaded.
+		// Drops the scene and restarts the clock, so another can be loaded as at a fresh start.
 		public static void Clear ()
 		{
 			objects.Clear ();
 			routines.Clear ();
 			loaded = false;
+			clock = 0;
+			Time.time = 0;
 		}
 
 		public static void Run (float seconds)
@@ -466,10 +468,11 @@ namespace UnityEngine
 			Broadcast ("OnApplicationPause", paused);
 		}
 
+		// As in Unity, Time.time is the time at the frame's start, so the first frame runs at 0.
 		private static void Frame ()
 		{
-			clock += frameTime;
 			Time.time = (float)clock;
+			clock += frameTime;
 
 			foreach (GameObject gameObject in objects.ToList ())
 			{

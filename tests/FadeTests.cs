@@ -29,6 +29,7 @@ public class FadeTests : SceneTest
 		FadeVolumeIn fadeIn = GameObject.Find ("MusicFadeIn").GetComponent<FadeVolumeIn> ();
 		FadeVolumeOut fadeOut = GameObject.Find ("MusicFadeOut").GetComponent<FadeVolumeOut> ();
 
+		// Called on the scene's first frame, while the clock is still at 0.
 		fadeIn.FadeVolume ();
 		Engine.Run (0.75f);
 		Assert.InRange (AudioListener.volume, 0.4f, 0.6f);
@@ -44,6 +45,21 @@ public class FadeTests : SceneTest
 		Engine.Run (2);
 		GameData.soundOff = 0;
 		Assert.Equal (0, AudioListener.volume);
+	}
+
+	[Fact]
+	public void FadeOutAloneLeavesTheMusicOnUntilItRampsDown ()
+	{
+		Engine.Clear ();
+		AudioListener.volume = 1;
+		FadeVolumeOut fadeOut = new GameObject ("MusicFadeOut").AddComponent<FadeVolumeOut> ();
+		Engine.Load ();
+		Engine.Run (Engine.frameTime);
+		Assert.Equal (1, AudioListener.volume);
+
+		fadeOut.FadeVolume ();
+		Engine.Run (0.75f);
+		Assert.InRange (AudioListener.volume, 0.4f, 0.6f);
 	}
 
 	[Fact]
