@@ -51,7 +51,7 @@ public class DeathMenuController : MonoBehaviour
     private float lastAdTime;
 
     private CharacterType activeChar;
-    private bool isShowingTImer;
+    private bool isShowingTimer;
     private bool sharingIsOpen;
 
     /// <summary>
@@ -141,7 +141,7 @@ public class DeathMenuController : MonoBehaviour
         sharingButton.SetActive(true);
         shareOffersAnim.Play("offersResetAnim");
         sharingIsOpen = false;
-        isShowingTImer = false;
+        isShowingTimer = false;
 
         if (lastMenuType == MenuType.NONE)
         {
@@ -194,16 +194,16 @@ public class DeathMenuController : MonoBehaviour
                     {
                         // Keeps drawing random slots until it finds a locked paid character. This
                         // ends because the condition above proves at least one of the five is
-                        // still locked. Slot i maps to CharacterType i + 35, so the characters
+                        // still locked. Slot i maps to CharacterType.MONEY + i, so the characters
                         // array must be ordered to match.
                         int charIndx = -1;
                         while (charIndx == -1)
                         {
                             int indx = UnityEngine.Random.Range(0, characters.Length);
-                            if (!GameData.IsCharacterUnlocked((CharacterType)(indx + 35)))
+                            if (!GameData.IsCharacterUnlocked(CharacterType.MONEY + indx))
                             {
                                 charIndx = indx;
-                                activeChar = (CharacterType)(indx + 35);
+                                activeChar = CharacterType.MONEY + indx;
                                 ShowCharacterOffer(charIndx);
                                 break;
                             }
@@ -269,7 +269,7 @@ public class DeathMenuController : MonoBehaviour
             offerRText.text = "FREE" + Environment.NewLine
                              + "LOOT" + Environment.NewLine
                              + "IN" + Environment.NewLine
-                             + rewardTimer.GetTimeLeftString(); ;
+                             + rewardTimer.GetTimeLeftString();
         }
     }
 
@@ -356,14 +356,14 @@ public class DeathMenuController : MonoBehaviour
     /// </summary>
     void ShowLootBoxTimer()
     {
-        isShowingTImer = true;
+        isShowingTimer = true;
         offerR.gameObject.SetActive(true);
         lootBoxButton.SetActive(false);
 
         offerRText.text = "FREE" + Environment.NewLine
                          + "LOOT" + Environment.NewLine
                          + "IN" + Environment.NewLine
-                         + rewardTimer.GetTimeLeftString(); ;
+                         + rewardTimer.GetTimeLeftString();
 
         offerRAnim.Play();
     }
@@ -508,12 +508,12 @@ public class DeathMenuController : MonoBehaviour
 
     void OnEnable()
     {
-        if (isShowingTImer)
+        if (isShowingTimer)
         {
             offerRText.text = "FREE" + Environment.NewLine
                           + "LOOT" + Environment.NewLine
                           + "IN" + Environment.NewLine
-                          + rewardTimer.GetTimeLeftString(); ;
+                          + rewardTimer.GetTimeLeftString();
         }
     }
 
@@ -524,12 +524,12 @@ public class DeathMenuController : MonoBehaviour
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
-        if (pauseStatus == false && isShowingTImer)
+        if (!pauseStatus && isShowingTimer)
         {
             offerRText.text = "FREE" + Environment.NewLine
                          + "LOOT" + Environment.NewLine
                          + "IN" + Environment.NewLine
-                         + rewardTimer.GetTimeLeftString(); ;
+                         + rewardTimer.GetTimeLeftString();
         }
     }
 
