@@ -15,8 +15,7 @@ public class GameData : MonoBehaviour
 	private const int laserTrophiesNeeded = 14;
 	private const int rocketTrophiesNeeded = 20;
 	/// <summary>
-	/// Trophy counts that unlock each trophy-gated character; IsCharacterUnlocked repeats these
-	/// numbers as literals, so change both together.
+	/// Trophy counts that unlock each trophy-gated character.
 	/// </summary>
 	private const int grannyTrophiesNeeded = 4;
 	private const int hazmatTrophiesNeeded = 6;
@@ -33,14 +32,14 @@ public class GameData : MonoBehaviour
 	// Game state data
 	private static int numCoins = 0;
 	/// <summary>
-	/// Indexed by UpgradeItemType and saved as "pu&lt;name&gt;Level"; COUNT must stay at most 9.
+	/// Indexed by UpgradeItemType and saved as "pu&lt;name&gt;Level".
 	/// </summary>
-	private static int[] itemLevel = new int[9];
+	private static int[] itemLevel = new int[(int)UpgradeItemType.COUNT];
 	/// <summary>
 	/// Indexed by CharacterType; 1 marks a free character unlocked, and trophy characters hold
 	/// their trophy count here.
 	/// </summary>
-	private static int[] characters = new int[40];
+	private static int[] characters = new int[(int)CharacterType.COUNT];
 	public static int curCharacter = 0;
 	public static int firstCrateDone = 0;
 	private static int tutorialDone = 0;
@@ -132,17 +131,17 @@ public class GameData : MonoBehaviour
 		switch (type)
 		{
 		case CharacterType.GRANNY:
-			return (characters [(int)type] == 4);
+			return (characters [(int)type] == grannyTrophiesNeeded);
 		case CharacterType.FIREMAN:
-			return (characters [(int)type] == 6);
+			return (characters [(int)type] == firemanTrophiesNeeded);
 		case CharacterType.HAZMAT:
-			return (characters [(int)type] == 6);
+			return (characters [(int)type] == hazmatTrophiesNeeded);
 		case CharacterType.INDY:
-			return (characters [(int)type] == 8);
+			return (characters [(int)type] == indyTrophiesNeeded);
 		case CharacterType.MOUNTIE:
-			return (characters [(int)type] == 8);
+			return (characters [(int)type] == mountieTrophiesNeeded);
 		case CharacterType.WIZARD:
-			return (characters [(int)type] == 10);
+			return (characters [(int)type] == wizTrophiesNeeded);
 		}
 
 		// Free characters: any nonzero value means unlocked.
@@ -521,11 +520,8 @@ public class GameData : MonoBehaviour
 
 	private static void SetDefaultQualityMode ()
 	{
-		int gmemory = SystemInfo.graphicsMemorySize;
-		int systemmemory = SystemInfo.systemMemorySize;
-
 		// Memory sizes are in megabytes; falling short of either limit picks low quality.
-		if (gmemory < minimumGraphicsMemory || systemmemory < minimumSystemMemory)
+		if (SystemInfo.graphicsMemorySize < minimumGraphicsMemory || SystemInfo.systemMemorySize < minimumSystemMemory)
 		{
 			lowQualityMode = 1;
 		}
