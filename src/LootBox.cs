@@ -4,7 +4,7 @@ using System.Collections;
 
 /// <summary>
 /// Crate sequence. items[0] is coins. Slots 1..5 are weapon trophies (UpgradeItemType slot + 3).
-/// Characters start at slot 6 (CharacterType slot − 6 + 29), and itemIsCharacter flags them.
+/// Characters start at slot 6 (CharacterType.GRANNY + slot − 6), and itemIsCharacter flags them.
 /// </summary>
 public class LootBox : MonoBehaviour
 {
@@ -186,18 +186,18 @@ public class LootBox : MonoBehaviour
             }
             else
             {
-                bool foundDone = false;
+                bool foundUnfinished = false;
 
                 // Rerolls until an unfinished item is hit. This ends because Count proved one
                 // exists, provided every slot from 1 up maps to an entry checked above.
-                while (!foundDone)
+                while (!foundUnfinished)
                 {
                     randVal = Random.Range(1, items.Length);
                     if (!itemIsCharacter[randVal])
                     {
                         if (!GameData.IsDoneCollectingWeaponTrophy((UpgradeItemType)(randVal + 3)))
                         {
-                            foundDone = true;
+                            foundUnfinished = true;
                             items[randVal].SetActive(true);
                             Animation itemAnim = items[randVal].GetComponent<Animation>();
                             itemAnim.Play();
@@ -206,13 +206,13 @@ public class LootBox : MonoBehaviour
                     }
                     else
                     {
-                        if (!GameData.IsCharacterUnlocked((CharacterType)(randVal - 6 + 29)))
+                        if (!GameData.IsCharacterUnlocked(CharacterType.GRANNY + randVal - 6))
                         {
-                            foundDone = true;
+                            foundUnfinished = true;
                             items[randVal].SetActive(true);
                             Animation itemAnim = items[randVal].GetComponent<Animation>();
                             itemAnim.Play();
-                            GameData.UnlockCharacter((CharacterType)(randVal - 6 + 29));
+                            GameData.UnlockCharacter(CharacterType.GRANNY + randVal - 6);
                         }
                     }
                 }
@@ -236,8 +236,8 @@ public class LootBox : MonoBehaviour
         {
             if (!itemIsCharacter[randVal])
             {
-                int neeed = GameData.GetWeaponTrophiesNeeded((UpgradeItemType)(randVal + 3));
-                trophyCount.text = string.Empty + GameData.GetWeaponTrophiesCollected((UpgradeItemType)(randVal + 3)) + "/" + neeed;
+                int needed = GameData.GetWeaponTrophiesNeeded((UpgradeItemType)(randVal + 3));
+                trophyCount.text = string.Empty + GameData.GetWeaponTrophiesCollected((UpgradeItemType)(randVal + 3)) + "/" + needed;
 
                 if (randVal == 1)
                 {
@@ -248,7 +248,7 @@ public class LootBox : MonoBehaviour
                     }
                     else
                     {
-                        description.text = "Collect " + neeed + " to upgrade the Pistol";
+                        description.text = "Collect " + needed + " to upgrade the Pistol";
                     }
                 }
                 else if (randVal == 2)
@@ -260,7 +260,7 @@ public class LootBox : MonoBehaviour
                     }
                     else
                     {
-                        description.text = "Collect " + neeed + " to upgrade the M16";
+                        description.text = "Collect " + needed + " to upgrade the M16";
                     }
                 }
                 else if (randVal == 3)
@@ -272,7 +272,7 @@ public class LootBox : MonoBehaviour
                     }
                     else
                     {
-                        description.text = "Collect " + neeed + " to upgrade the Shotgun";
+                        description.text = "Collect " + needed + " to upgrade the Shotgun";
                     }
                 }
                 else if (randVal == 4)
@@ -284,7 +284,7 @@ public class LootBox : MonoBehaviour
                     }
                     else
                     {
-                        description.text = "Collect " + neeed + " to upgrade the Laser Cannon";
+                        description.text = "Collect " + needed + " to upgrade the Laser Cannon";
                     }
                 }
                 else if (randVal == 5)
@@ -296,22 +296,22 @@ public class LootBox : MonoBehaviour
                     }
                     else
                     {
-                        description.text = "Collect " + neeed + " to upgrade the Rocket Launcher";
+                        description.text = "Collect " + needed + " to upgrade the Rocket Launcher";
                     }
                 }
             }
             else
             {
-                int neeed = GameData.GetCharacterTrophiesNeeded((CharacterType)(randVal - 6 + 29));
-                trophyCount.text = string.Empty + GameData.GetCharacterTrophiesCollected((CharacterType)(randVal - 6 + 29)) + "/" + neeed;
+                int needed = GameData.GetCharacterTrophiesNeeded(CharacterType.GRANNY + randVal - 6);
+                trophyCount.text = string.Empty + GameData.GetCharacterTrophiesCollected(CharacterType.GRANNY + randVal - 6) + "/" + needed;
 
-                if (GameData.IsCharacterUnlocked((CharacterType)(randVal - 6 + 29)))
+                if (GameData.IsCharacterUnlocked(CharacterType.GRANNY + randVal - 6))
                 {
                     description.text = "Unlocked! Check character menu!";
                 }
                 else
                 {
-                    description.text = "Collect " + neeed + " to unlock a special character!";
+                    description.text = "Collect " + needed + " to unlock a special character!";
                 }
 
                 if (randVal == 6)
@@ -356,8 +356,7 @@ public class LootBox : MonoBehaviour
         else
         {
             // Coins range over 50..110 in steps of 10. The first crate ever gives a fixed 100.
-            int coinM = Random.Range(0, 7);
-            numCoins = 50 + coinM * 10;
+            numCoins = 50 + Random.Range(0, 7) * 10;
         }
 
         // The coin text reads the balance before AddCoins. Save then persists both the coins and
