@@ -12,7 +12,7 @@ public class ButtonFlash : MonoBehaviour
 	public float flashOff = 0.3f;
 	
 	private float changeTime;
-	private bool isColor1;
+	private bool isOriginalColor;
 	
 	// Use this for initialization
 	void Start ()
@@ -24,18 +24,18 @@ public class ButtonFlash : MonoBehaviour
 	void Update ()
 	{
 		// Alternates: original color for flashOff seconds, then flashColor for flashOn seconds.
-		if ((isColor1 && Time.time - changeTime >= flashOff) ||
-			(!isColor1 && Time.time - changeTime >= flashOn))
+		if ((isOriginalColor && Time.time - changeTime >= flashOff) ||
+			(!isOriginalColor && Time.time - changeTime >= flashOn))
 		{
-			if (isColor1)
+			if (isOriginalColor)
 			{
 				image.color = flashColor;
-				isColor1 = false;
+				isOriginalColor = false;
 			}
 			else
 			{
 				image.color = originalColor;
-				isColor1 = true;
+				isOriginalColor = true;
 			}
 			
 			changeTime = Time.time;
@@ -45,7 +45,7 @@ public class ButtonFlash : MonoBehaviour
 	void OnEnable ()
 	{
 		// Each enable restarts on the original color.
-		isColor1 = true;
+		isOriginalColor = true;
 		changeTime = Time.time;
 		if (image)
 		{

@@ -22,7 +22,7 @@ public class FadeUIImage : MonoBehaviour
 
         image.gameObject.SetActive(true);
 
-        if (isFadeIn == true)
+        if (isFadeIn)
         {
             image.color = new Color(image.color.r, image.color.g, image.color.b, 0);
         }
@@ -42,35 +42,34 @@ public class FadeUIImage : MonoBehaviour
     {
         if (fadeTime >= 0)
         {
-            float dt;
+            float alpha;
 
-            if (isFadeIn == true)
+            if (isFadeIn)
             {
                 // Alpha grows linearly, for example time 2 and 1 s elapsed gives 0.5. The fade-out
                 // form can go below 0.
-                dt = (Time.time - fadeTime) / time;
+                alpha = (Time.time - fadeTime) / time;
             }
             else
             {
-                dt = 1.0f - (Time.time - fadeTime) / time;
+                alpha = 1.0f - (Time.time - fadeTime) / time;
             }
 
-            Color newColor = new Color(image.color.r, image.color.g, image.color.b, dt);
-            image.color = newColor;
+            image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
 
             // Fade-out hides the image once alpha goes negative. Fade-in with an anim stops at 0.8
             // and starts the animation, so alpha stays near 0.8 without reaching 1.
-            if (dt < 0 && isFadeIn == false)
+            if (alpha < 0 && !isFadeIn)
             {
                 image.gameObject.SetActive(false);
                 fadeTime = -1;
             }
-            else if (dt >= 0.8 && isFadeIn == true && anim)
+            else if (alpha >= 0.8 && isFadeIn && anim)
             {
                 anim.Play();
                 fadeTime = -1;
             }
-            else if (dt >= 1 && isFadeIn == true)
+            else if (alpha >= 1 && isFadeIn)
             {
                 fadeTime = -1;
             }
