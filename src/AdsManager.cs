@@ -34,7 +34,7 @@ public class AdsManager : MonoBehaviour
 			"YOUR_ADCOLONY_APP_ID", 	// AdColony App ID - used to identify your app 
 			"YOUR_ADCOLONY_ZONE_ID");
 		
-		( SA_Singleton<ImmersiveMode>.instance ).EnableImmersiveMode(); // keeps navigation bar hidden
+		SA_Singleton<ImmersiveMode>.instance.EnableImmersiveMode(); // keeps navigation bar hidden
 		
 		Advertisement.allowPrecache = true;
 		
@@ -86,7 +86,7 @@ public class AdsManager : MonoBehaviour
 		{
 			// Both outcomes count as done, including skipped or failed ads.
 			Advertisement.Show ("rewardedVideoZone", new ShowOptions () {pause = true, resultCallback = 
-					(ShowResult) =>
+					result =>
 				{
 					lastAdTime = Time.time;
 					firstRun = false;
@@ -120,7 +120,7 @@ public class AdsManager : MonoBehaviour
 				AudioListener.volume = 0;
 			
 				Advertisement.Show ("rewardedVideoZone", new ShowOptions () {pause = true, resultCallback = 
-						(ShowResult) =>
+						result =>
 					{
 						AdDone ();
 					}});

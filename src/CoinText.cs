@@ -78,7 +78,7 @@ public class CoinText : MonoBehaviour
 		period = (float)getCoinTime / getCoins;
 		// Coins per step over about getCoinTime*60 steps; e.g. 300 coins over 120 steps gives 2,
 		// and small rewards fall back to 1.
-		increment = getCoins / ((getCoinTime * 60));
+		increment = getCoins / (getCoinTime * 60);
 		if (increment <= 0)
 		{
 			increment = 1;
